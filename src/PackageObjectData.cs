@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class PackageObjectData : ScriptableObject
+{
+    public PackageObject[] PackageObjects = new PackageObject[10];
+}
