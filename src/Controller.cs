@@ -3,6 +3,6 @@
 /// </summary>
 public enum Controller
 {
-    CONTROLLER1,
-    CONTROLLER2,
+    PLAYER_1,
+    PLAYER_2,
 }

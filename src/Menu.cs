@@ -15,8 +15,9 @@ public class Menu : MonoBehaviour
 
     private void Awake()
     {
-        // Reset time scale in case a previous scene left it changed.
+        // Reset time scale and score in case a previous game left them changed.
         Time.timeScale = 1;
+        Player.Score = 0;
         StartScale();
         JUnityTools.SingletonInProject<JUnityTools.AudioManager>.Instance.PlayMusic(JUnityTools.MusicID.NEW_TITLE);
     }

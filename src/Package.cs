@@ -39,9 +39,14 @@ public class Package : MonoBehaviour
     private void OnMoveComplete()
     {
         ColliderComponent.enabled = true;
+    }
 
-        // Lets the spawner decrement its in-transit count.
-        OnCompleteTransit();
+    private void OnTransformParentChanged()
+    {
+        // Lets the spawner decrement its in-transit count once a slot or a player has taken the package
+        // from the path's end, so that one still lying there counts against the cap too.
+        OnCompleteTransit?.Invoke();
+        OnCompleteTransit = null;
     }
 
     public void SetIsTakeable(bool Value)
