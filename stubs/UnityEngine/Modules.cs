@@ -85,7 +85,7 @@ namespace UnityEngine
         public float radius = 0.5f;
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     /// <summary>Its velocity moves its object each frame unless it is kinematic.</summary>
     public class Rigidbody2D : Component
@@ -94,10 +94,10 @@ namespace UnityEngine
         public bool isKinematic;
         public float mass = 1;
 
-        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force / mass;
     }
 
-    public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
+    public enum SpriteMaskInteraction { None }
 
     public class SpriteRenderer : Component
     {

@@ -39,9 +39,9 @@ namespace UnityEngine
                     foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                     {
                         object value = field.GetValue(copy);
-                        if (value is IList list && (value is System.Array || value.GetType().IsGenericType))
+                        if (value is System.Array || value is IList && value.GetType().IsGenericType)
                         {
-                            IList newList = value is System.Array array ? (IList)array.Clone() : (IList)System.Activator.CreateInstance(value.GetType(), list);
+                            IList newList = value is System.Array array ? (IList)array.Clone() : (IList)System.Activator.CreateInstance(value.GetType(), value);
                             for (int i = 0; i < newList.Count; i++)
                                 if (newList[i] != null && copies.TryGetValue(newList[i], out object mapped)) newList[i] = mapped;
                             field.SetValue(copy, newList);
@@ -55,7 +55,6 @@ namespace UnityEngine
             }
             var root = (GameObject)copies[original];
             root.name += "(Clone)";
-            root.transform.SetParent(null);
             foreach (GameObject g in copies.Values.OfType<GameObject>()) { g.prefab = false; Engine.Objects.Add(g); }
             Engine.Awaken(root);
             return root;
