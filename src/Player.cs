@@ -86,9 +86,8 @@ public class Player : MonoBehaviour
         else
         {
             Vector3 Dir = Controller == Controller.PLAYER_1 ? Vector3.up * Input.GetAxis("Vertical") + Vector3.right * Input.GetAxis("Horizontal") : Vector3.up * Input.GetAxis("Vertical2") + Vector3.right * Input.GetAxis("Horizontal2");
-            // Normalized then scaled by deltaTime, so diagonal input is no faster but speed
-            // depends on frame time.
-            RigidBodyComponent.velocity = new Vector3(Dir.x, Dir.y, 0).normalized * Time.deltaTime * MoveSpeed;
+            // Normalized so diagonal input is no faster; velocity is per second, so no deltaTime.
+            RigidBodyComponent.velocity = new Vector3(Dir.x, Dir.y, 0).normalized * MoveSpeed;
 
             if (Dir.magnitude > EPSILON)
             {

@@ -98,7 +98,7 @@ public static class Scenes
             player.ScoreText = scoreText;
             player.PushStrenght = new AnimationCurve(new Keyframe(0, 0.2f), new Keyframe(1, 1));
             player.ChariotComponent = cart;
-            player.MoveSpeed = 180;
+            player.MoveSpeed = 3;
             player.RotationSpeed = 10;
         }
 
